@@ -1,0 +1,117 @@
+using System;
+using DSSCOMMasterLib;
+using IxdaVo.Util;
+
+namespace IxdaVo.Settings
+{
+    internal class GenericServerSetting : Setting
+    {
+        private ConvertBaseEnum _convertBase;
+        public GenericServerSetting(string enumName, string settingName, SettingType lType, ConvertBaseEnum nConv = ConvertBaseEnum.None)
+        {
+            EnumerationName = enumName;
+            Name = settingName;
+
+            Value = "";
+            MType = lType;
+            _convertBase = nConv;
+        }
+
+        public string GetSettingValue()
+        {
+            return Value;
+        }
+
+        public override void ReadSetting<T>(ref T reference)
+        {
+
+            if (MType == SettingType.Server)
+            {
+                var server = (IDSSServerDef3)(object)reference;
+
+                var tmpEnum = (EnumDSSServerSettingID)Enum.Parse(typeof(EnumDSSServerSettingID), EnumerationName);
+
+                try
+                {
+                    Value = server[tmpEnum].ToString();
+                }
+                catch (Exception ex)
+                {
+                    if (ex is Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
+                    {
+                        object dynamicServer = server[tmpEnum];
+                        Value = dynamicServer.ToString();
+                    }
+                    else
+                    {
+                        Value = "none";
+                        SettingErrors.AddError("Error parsing Server setting value for " + tmpEnum + " error: " + ex);
+                    }
+                }
+
+            }
+            else if (MType == SettingType.Project)
+            {
+                var tProject = (IDSSProjectReference)(object)reference;
+
+                var tmpEnum = (EnumDSSServerProjectSettingID)Enum.Parse(typeof(EnumDSSServerProjectSettingID), EnumerationName);
+
+                try
+                {
+                    Value = tProject[tmpEnum].ToString();
+                }
+                catch (Exception ex)
+                {
+                    if (ex is Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
+                    {
+                        Value = tProject[tmpEnum].ToString();
+                    }
+                    else
+                    {
+                        Value = "none";
+
+                        SettingErrors.AddError("Error parsing Project setting value for " + tmpEnum + " error: " + ex);
+                    }
+                }
+            }
+            else if (MType == SettingType.ServerObjectSourceFind)
+            {
+                var server = (IDSSSource)(object)reference;
+                var tmpEnum = (EnumDSSObjectType)Enum.Parse(typeof(EnumDSSObjectType), EnumerationName);
+                if (FindType == FindTypeEnum.GUIDReturnOne)
+                {
+                    var tmpSource =
+                        (IDSSDBRole3)server.FindObject(GUID, tmpEnum, EnumDSSSourceFlags.DssSourceDefault);
+
+                    if (tmpSource.Queue.SubQueues.Count() >= 1)
+                    {
+                        object parameter = Queue;
+                        Value = tmpSource.Queue.SubQueues.Item(parameter).InitThreadCount.ToString();
+                    }
+                }
+            }
+
+            else
+            {
+                throw new NotImplementedException("Type " + MType + " is not currently implemented for Generic settings");
+            }
+
+            if (_convertBase != ConvertBaseEnum.None)
+            {
+                int myInt = Int32.Parse(Value);
+
+                switch (_convertBase)
+                {
+                    case ConvertBaseEnum.Byte:
+                        myInt = myInt >> 20;
+                        break;
+                    case ConvertBaseEnum.KiloByte:
+                        myInt = myInt >> 10;
+                        break;
+                }
+
+                Value = myInt.ToString();
+            }
+        }
+    }
+}

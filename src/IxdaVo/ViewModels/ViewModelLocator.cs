@@ -1,0 +1,26 @@
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Ioc;
+using Microsoft.Practices.ServiceLocation;
+
+namespace IxdaVo.ViewModels
+{
+
+    public class ViewModelLocator
+    {
+        static ViewModelLocator()
+        {
+            ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
+
+            SimpleIoc.Default.Register<ConnectionViewModel>();
+        }
+
+        public ConnectionViewModel Main
+        { 
+            get
+            {
+                return ServiceLocator.Current.GetInstance<ConnectionViewModel>();
+            }
+        }
+
+    }
+}
