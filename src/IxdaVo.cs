@@ -239,7 +239,7 @@ namespace IxdaVo
 
                 var lCheckAllProj = lProjectsToCheck.Count < 1 ? false : true;
 
-                foreach(var projRef in mServerConnection.GetServerDef().ProjectReferences)
+                foreach(DSSCOMMasterLib.IDSSProjectReference projRef in mServerConnection.GetServerDef().ProjectReferences)
                 {
                     var lProjName = projRef.Name;
                     if (!lCheckAllProj || lProjectsToCheck.Contains(lProjName.ToLower()))
@@ -301,12 +301,12 @@ namespace IxdaVo
                 return;
             }
 
-            foreach (var processingUnit in lServerDef.ProcessingUnits)
+            foreach (DSSCOMMasterLib.IDSSProcessingUnit processingUnit in lServerDef.ProcessingUnits)
             {
                 var lName = processingUnit.Name;
                 int lThreads;
                 lThreads = processingUnit.Queue.MaxThreadCount;
-                foreach (var subQueue in processingUnit.Queue.SubQueues)
+                foreach (DSSCOMMasterLib.IDSSQueue subQueue in processingUnit.Queue.SubQueues)
                 {
                     if (lThreads < subQueue.MaxThreadCount)
                         lThreads = subQueue.MaxThreadCount;
@@ -314,7 +314,7 @@ namespace IxdaVo
                 BasicFileHandler.GetInstance().WriteLine("Processing Unit " + lName + " Threads, " + lThreads);
             }
 
-            foreach (var channel in lServerDef.Channels)
+            foreach (DSSCOMMasterLib.IDSSChannel channel in lServerDef.Channels)
             {
                 var lName = channel.Name;
                 var lTotalCon = channel.MaxConnection;

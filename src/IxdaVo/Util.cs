@@ -51,7 +51,7 @@ namespace IxdaVo.Util
                 // Check if we got a directory or a file
                 if (Directory.Exists(path))
                 {
-                    FileName = path + "\\ServerSettings.txt";
+                    FileName = Path.Combine(path, "ServerSettings.txt");
                     _fileStream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                 }
                 else
@@ -166,7 +166,7 @@ namespace IxdaVo.Util
 
         public BasicXmlParser(string fName)
         {
-            FileName = System.IO.Directory.GetCurrentDirectory() + "\\" + fName;
+            FileName = Path.Combine(System.IO.Directory.GetCurrentDirectory(), fName);
             IsOpened = false;
         }
 
@@ -308,7 +308,7 @@ namespace IxdaVo.Util
                     // Get the type of search (findfirstobject, findallobjects, etc)
                     FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
 
-                    if (findEnum == FindTypeEnum.FindFirstObject)
+                    if (findEnum == FindTypeEnum.DssDbRole3)
                     {
                         int queueType = Convert.ToInt32(setting.Element("Queue").Value);
 
@@ -397,7 +397,7 @@ namespace IxdaVo.Util
                     // Get the type of search (findfirstobject, findallobjects, etc)
                     FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
 
-                    if (findEnum == FindTypeEnum.FindFirstObject)
+                    if (findEnum == FindTypeEnum.DssDbRole3)
                     {
                         int queueType = Convert.ToInt32(setting.Element("Queue").Value);
 
@@ -448,7 +448,7 @@ namespace IxdaVo.Util
                     // Get the type of search (findfirstobject, findallobjects, etc)
                     FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
 
-                    if (findEnum == FindTypeEnum.FindFirstObject)
+                    if (findEnum == FindTypeEnum.DssDbRole3)
                     {
                         int queueType = Convert.ToInt32(setting.Element("Queue").Value);
 
@@ -507,7 +507,7 @@ namespace IxdaVo.Util
                     // Get the type of search (findfirstobject, findallobjects, etc)
                     FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
 
-                    if (findEnum == FindTypeEnum.FindFirstObject)
+                    if (findEnum == FindTypeEnum.DssDbRole3)
                     {   
                         int queueType = Convert.ToInt32(setting.Element("Queue").Value);
                         
@@ -581,7 +581,7 @@ namespace IxdaVo.Util
                     // Get the type of search (findfirstobject, findallobjects, etc)
                     FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
 
-                    if (findEnum == FindTypeEnum.FindFirstObject)
+                    if (findEnum == FindTypeEnum.DssDbRole3)
                     {
                         int queueType = Convert.ToInt32(setting.Element("Queue").Value);
 

@@ -100,15 +100,15 @@ namespace IxdaVo.Settings
             }
             else if (MType == SettingType.ServerComponent)
             {
-                if (ComponentInterface == ComponentInterfaceEnum.DssclientServices6)
+                if (ComponentInterface == ComponentInterfaceEnum.ClientServices6)
                 {
                     var server = (IDSSClientServices6)(object)reference;
 
-                    if (ComponentType == ComponentSettingTypeEnum.SecurityFilter)
+                    if (ComponentType == ComponentSettingTypeEnum.Security)
                     {
                         var tmpEnum = (EnumDSSSecurityPolicy)Enum.Parse(typeof(EnumDSSSecurityPolicy), EnumerationName);
 
-                        Value = TranslateSetting(server.SecurityService.SecurityPolicy[tmpEnum]);
+                        Value = TranslateSetting(Convert.ToInt32(server.SecurityService.get_SecurityPolicy(tmpEnum)));
                     }
                     else
                     {
@@ -160,7 +160,7 @@ namespace IxdaVo.Settings
                     object parameter = PropertyName;
                     var pProperty = pSet.Item(parameter);
 
-                    Value = TranslateSetting(pProperty.Value);
+                    Value = TranslateSetting(Convert.ToInt32(pProperty.get_Value()));
                 }
                 catch (Exception)
                 {

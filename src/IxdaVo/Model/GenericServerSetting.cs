@@ -78,7 +78,7 @@ namespace IxdaVo.Settings
             {
                 var server = (IDSSSource)(object)reference;
                 var tmpEnum = (EnumDSSObjectType)Enum.Parse(typeof(EnumDSSObjectType), EnumerationName);
-                if (FindType == FindTypeEnum.GUIDReturnOne)
+                if (FindType == FindTypeEnum.DssDbRole3)
                 {
                     var tmpSource =
                         (IDSSDBRole3)server.FindObject(GUID, tmpEnum, EnumDSSSourceFlags.DssSourceDefault);

@@ -45,7 +45,7 @@ namespace IxdaVo.Settings
             List<int> sets = new List<int>();
 
             //Parse global settings
-            if (MType == SettingType.ServerGlobal)
+            if (MType == SettingType.Server)
             {
                 for (int i = 0; i < EnumerationNames.Count; i++)
                 {
