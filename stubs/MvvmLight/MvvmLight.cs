@@ -50,7 +50,8 @@ namespace GalaSoft.MvvmLight.Command
             _execute = execute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        // It can always execute, so this never changes
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
         public bool CanExecute(object parameter)
         {
