@@ -53,18 +53,20 @@ namespace IxdaVo.Tests
                 Assert.Contains("Projects Available: tutorial, human resources, sales", printed);
                 Assert.Contains("Server settings saved successfully", printed);
                 Assert.Equal("SETTINGS FOR SERVER DEFINITION: IS-TEST", lines[1]);
-                Assert.Equal(new[] { "Processing Unit Kernel Threads, 7", "Processing Unit Network Threads, 5", "Network DSSNet Threads, 450" },
-                    lines.Skip(3).Take(3));
-                Assert.Equal("DssServerMaxJobsPerServer,9000", lines[6]);
-                Assert.Equal("DssServerMaxUserConnectionPerServer,", lines[7]);
+                Assert.Equal(new[]
+                {
+                    "Processing Unit Kernel Threads, 7", "Processing Unit Network Threads, 5",
+                    "Network Web Threads, 120", "Network DSSNet Threads, 450", "DssServerMaxJobsPerServer,9000"
+                }, lines.Skip(3).Take(5));
+                Assert.Equal("DssServerMaxUserConnectionPerServer,", lines[8]);
                 Assert.Contains(@"DssServerBackupDirectory,C:\Backup", lines);
                 var order = new[]
                 {
                     "SETTINGS FOR PROJECT: Tutorial", "DssServerProjectMaxResultRowCount,32000",
                     "SETTINGS FOR PROJECT: Human Resources", "DssServerProjectMaxResultRowCount,50000",
-                    "SETTINGS FOR PROJECT: Sales", "DssServerProjectMaxResultRowCount,70000"
+                    "SETTINGS FOR PROJECT: Sales", "DssServerProjectMaxResultRowCount,"
                 }.Select(line => lines.IndexOf(line)).ToList();
-                Assert.True(order[0] > 7);
+                Assert.True(order[0] > 8);
                 Assert.Equal(order.OrderBy(i => i), order);
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 
 namespace IxdaVo.Tests
 {
@@ -35,6 +36,20 @@ namespace IxdaVo.Tests
         }
 
         public string Written => File.ReadAllText(OutFile);
+
+        // The ServerSettings.xml that ships beside IxdaVo.exe, in the working directory
+        public ProgramRun WithShippedSettings()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServerSettings.xml"), Path.Combine(Folder, "ServerSettings.xml"));
+            return this;
+        }
+
+        // The lines written under the barrier "SETTINGS FOR <section>", up to the next barrier
+        public string[] Section(string section)
+        {
+            return File.ReadAllLines(OutFile).SkipWhile(line => line != "SETTINGS FOR " + section).Skip(2)
+                .TakeWhile(line => !line.StartsWith("---")).Where(line => line.Length > 0).ToArray();
+        }
 
         public void Dispose()
         {
