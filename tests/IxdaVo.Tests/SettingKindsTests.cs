@@ -1,16 +1,36 @@
+using System;
 using System.IO;
 using Xunit;
 
 namespace IxdaVo.Tests
 {
     // The default run: each setting that the shipped ServerSettings.xml names, read from Servers/testserver.xml
-    public class SettingKindsTests
+    public class SettingKindsTests : IClassFixture<SettingKindsTests.DefaultRun>
     {
-        private static ProgramRun Dump(out string printed)
+        // One run serves every test that reads it
+        public sealed class DefaultRun : IDisposable
         {
-            var run = new ProgramRun().WithShippedSettings();
-            printed = run.Run("-s", "testserver", "-l", "Administrator", "-o", run.OutFile);
-            return run;
+            public ProgramRun Run { get; } = new ProgramRun().WithShippedSettings();
+            public string Printed { get; }
+
+            public DefaultRun()
+            {
+                Printed = Run.Run("-s", "testserver", "-l", "Administrator", "-o", Run.OutFile);
+            }
+
+            public void Dispose()
+            {
+                Run.Dispose();
+            }
+        }
+
+        private readonly ProgramRun _run;
+        private readonly string _printed;
+
+        public SettingKindsTests(DefaultRun dump)
+        {
+            _run = dump.Run;
+            _printed = dump.Printed;
         }
 
         private static string Errors(string printed)
@@ -23,105 +43,78 @@ namespace IxdaVo.Tests
         [Fact]
         public void Generic_ReadsConvertsAndFinds()
         {
-            using (var run = Dump(out _))
-            {
-                Assert.Contains("Maximum XML memory consumption (MB),256", run.Section("SERVER DEFINITION: IS-TEST"));
-                Assert.Contains("Initial threads of the first database queue,4", run.Section("SERVER DEFINITION: IS-TEST"));
-                Assert.Contains("Maximum result rows,32000", run.Section("PROJECT: Tutorial"));
-                Assert.Contains("Maximum result rows,50000", run.Section("PROJECT: Human Resources"));
-            }
+            Assert.Contains("Maximum XML memory consumption (MB),256", _run.Section("SERVER DEFINITION: IS-TEST"));
+            Assert.Contains("Initial threads of the first database queue,4", _run.Section("SERVER DEFINITION: IS-TEST"));
+            Assert.Contains("Maximum result rows,32000", _run.Section("PROJECT: Tutorial"));
+            Assert.Contains("Maximum result rows,50000", _run.Section("PROJECT: Human Resources"));
         }
 
         [Fact]
         public void Flag_TranslatesEachSource()
         {
-            using (var run = Dump(out _))
-            {
-                var server = run.Section("SERVER DEFINITION: IS-TEST");
-                Assert.Contains("Scheduler,Disabled", server);
-                Assert.Contains("Lock accounts after failed logins,Disabled", server);
-                Assert.Contains("Change journaling,Disabled", server);
-                Assert.Contains("Metadata encryption level,Standard", server);
-                Assert.Contains("Document caching,Enabled", run.Section("PROJECT: Tutorial"));
-                Assert.Contains("Intermediate table type,Common table expression", run.Section("PROJECT: Tutorial"));
-                Assert.Contains("Intermediate table type,Permanent table", run.Section("PROJECT: Human Resources"));
-            }
+            var server = _run.Section("SERVER DEFINITION: IS-TEST");
+            Assert.Contains("Scheduler,Disabled", server);
+            Assert.Contains("Lock accounts after failed logins,Disabled", server);
+            Assert.Contains("Change journaling,Disabled", server);
+            Assert.Contains("Metadata encryption level,Standard", server);
+            Assert.Contains("Document caching,Enabled", _run.Section("PROJECT: Tutorial"));
+            Assert.Contains("Intermediate table type,Common table expression", _run.Section("PROJECT: Tutorial"));
+            Assert.Contains("Intermediate table type,Permanent table", _run.Section("PROJECT: Human Resources"));
         }
 
         [Fact]
         public void MultiFlag_NamesTheFlagThatIsSet()
         {
-            using (var run = Dump(out _))
-            {
-                Assert.Contains("Statistics logged for,One project", run.Section("SERVER DEFINITION: IS-TEST"));
-                Assert.Contains("Compressed deliveries,File", run.Section("PROJECT: Tutorial"));
-                Assert.Contains("Compressed deliveries,Email", run.Section("PROJECT: Human Resources"));
-            }
+            Assert.Contains("Statistics logged for,One project", _run.Section("SERVER DEFINITION: IS-TEST"));
+            Assert.Contains("Compressed deliveries,File", _run.Section("PROJECT: Tutorial"));
+            Assert.Contains("Compressed deliveries,Email", _run.Section("PROJECT: Human Resources"));
         }
 
         [Fact]
         public void Combo_ComputesFromTwoSettings()
         {
-            using (var run = Dump(out _))
-            {
-                Assert.Contains("Maximum non-interactive jobs,6000", run.Section("SERVER DEFINITION: IS-TEST"));
-                Assert.Contains("Jobs per user connection,4", run.Section("PROJECT: Tutorial"));
-            }
+            Assert.Contains("Maximum non-interactive jobs,6000", _run.Section("SERVER DEFINITION: IS-TEST"));
+            Assert.Contains("Jobs per user connection,4", _run.Section("PROJECT: Tutorial"));
         }
 
         [Fact]
         public void Xml_ReadsTheAttributeOfTheParent()
         {
-            using (var run = Dump(out _))
-            {
-                Assert.Contains("LDAP server,ldap.test", run.Section("SERVER DEFINITION: IS-TEST"));
-                Assert.Contains("First allowed URL,https://tutorial.test", run.Section("PROJECT: Tutorial"));
-            }
+            Assert.Contains("LDAP server,ldap.test", _run.Section("SERVER DEFINITION: IS-TEST"));
+            Assert.Contains("First allowed URL,https://tutorial.test", _run.Section("PROJECT: Tutorial"));
         }
 
         [Fact]
         public void Custom_NetworkReadsTheDssNetChannel()
         {
-            using (var run = Dump(out var printed))
-            {
-                Assert.Contains("Network threads,450", run.Section("SERVER DEFINITION: IS-TEST"));
-                Assert.Contains("Server settings saved successfully", printed);
-            }
+            Assert.Contains("Network threads,450", _run.Section("SERVER DEFINITION: IS-TEST"));
+            Assert.Contains("Server settings saved successfully", _printed);
         }
 
         [Fact]
         public void FlagWithoutTranslation_ShowsTheRawValueAndAnError()
         {
-            using (var run = Dump(out var printed))
-            {
-                Assert.Contains("Document caching,No translation available. Raw Value: 7", run.Section("PROJECT: Sales"));
-                Assert.Contains("Error trying to translate Document caching index 7", Errors(printed));
-            }
+            Assert.Contains("Document caching,No translation available. Raw Value: 7", _run.Section("PROJECT: Sales"));
+            Assert.Contains("Error trying to translate Document caching index 7", Errors(_printed));
         }
 
         [Fact]
         public void Combo_ZeroDivisorAndMinusOneOperandGiveMinusOne()
         {
-            using (var run = Dump(out _))
-            {
-                Assert.Contains("Jobs per user connection,-1", run.Section("PROJECT: Human Resources"));
-                Assert.Contains("Jobs per user connection,-1", run.Section("PROJECT: Sales"));
-            }
+            Assert.Contains("Jobs per user connection,-1", _run.Section("PROJECT: Human Resources"));
+            Assert.Contains("Jobs per user connection,-1", _run.Section("PROJECT: Sales"));
         }
 
         [Fact]
         public void MissingValues_ReadNoneAndAreListed()
         {
-            using (var run = Dump(out var printed))
-            {
-                var sales = run.Section("PROJECT: Sales");
-                Assert.Contains("Maximum result rows,none", sales);
-                Assert.Contains("First allowed URL,none", sales);
-                Assert.Contains("Intermediate table type,none", sales);
-                Assert.Contains("Error parsing Project setting value for DssServerProjectMaxResultRowCount", Errors(printed));
-                Assert.Contains("Error reading setting DssServerProjectURLWhiteList and attribute parent url", Errors(printed));
-                Assert.Contains("Error trying to read/convert Property Intermediate Table Type in property set VLDB Select", Errors(printed));
-            }
+            var sales = _run.Section("PROJECT: Sales");
+            Assert.Contains("Maximum result rows,none", sales);
+            Assert.Contains("First allowed URL,none", sales);
+            Assert.Contains("Intermediate table type,none", sales);
+            Assert.Contains("Error parsing Project setting value for DssServerProjectMaxResultRowCount", Errors(_printed));
+            Assert.Contains("Error reading setting DssServerProjectURLWhiteList and attribute parent url", Errors(_printed));
+            Assert.Contains("Error trying to read/convert Property Intermediate Table Type in property set VLDB Select", Errors(_printed));
         }
 
         [Fact]
