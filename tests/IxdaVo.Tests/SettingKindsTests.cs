@@ -67,7 +67,8 @@ namespace IxdaVo.Tests
         {
             Assert.Contains("Statistics logged for,One project", _run.Section("SERVER DEFINITION: IS-TEST"));
             Assert.Contains("Compressed deliveries,File", _run.Section("PROJECT: Tutorial"));
-            Assert.Contains("Compressed deliveries,Email", _run.Section("PROJECT: Human Resources"));
+            Assert.Contains("Compressed deliveries,File", _run.Section("PROJECT: Human Resources"));
+            Assert.Contains("Compressed deliveries,", _run.Section("PROJECT: Sales"));
         }
 
         [Fact]

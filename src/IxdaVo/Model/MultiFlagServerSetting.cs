@@ -84,6 +84,7 @@ namespace IxdaVo.Settings
             }
             else if (MType == SettingType.Project)
             {
+                Value = "";
                 for (int i = 0; i < EnumerationNames.Count; i++)
                 {
                     var tmpName = EnumerationNames.ElementAt(i);
@@ -93,6 +94,7 @@ namespace IxdaVo.Settings
                     if ((int)(project[tmpEnum]) >= 1)
                     {
                         Value = TranslateSetting(i);
+                        break;
                     }
                 }
             }
