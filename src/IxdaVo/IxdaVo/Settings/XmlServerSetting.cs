@@ -52,6 +52,7 @@ namespace IxdaVo.Settings
                     {
                         int t = (int)serverReference[settingString];
                         Value = t.ToString();
+                        return;
                     }
                     else
                     {
@@ -78,6 +79,7 @@ namespace IxdaVo.Settings
                     {
                         int t = (int)projReference[projSetting];
                         Value = t.ToString();
+                        return;
                     }
                     else
                     {
