@@ -47,6 +47,19 @@ namespace IxdaVo.Tests
             Assert.Contains("Initial threads of the first database queue,4", _run.Section("SERVER DEFINITION: IS-TEST"));
             Assert.Contains("Maximum result rows,32000", _run.Section("PROJECT: Tutorial"));
             Assert.Contains("Maximum result rows,50000", _run.Section("PROJECT: Human Resources"));
+
+            // A value that could not be read is not converted: it stays none, and the run goes on
+            using (var run = new ProgramRun())
+            {
+                File.WriteAllText(Path.Combine(run.Folder, "ServerSettings.xml"),
+                    "<ServerSettings><Settings><Setting><Type>Project</Type><Subtype>Generic</Subtype><Name>Result rows (K)</Name>" +
+                    "<Enumeration>DssServerProjectMaxResultRowCount</Enumeration><Convert>KB</Convert></Setting></Settings></ServerSettings>");
+
+                run.Run("-s", "testserver", "-l", "Administrator", "-o", run.OutFile);
+
+                Assert.Equal(new[] { "Result rows (K),31" }, run.Section("PROJECT: Tutorial"));
+                Assert.Equal(new[] { "Result rows (K),none" }, run.Section("PROJECT: Sales"));
+            }
         }
 
         [Fact]

@@ -96,10 +96,9 @@ namespace IxdaVo.Settings
                 throw new NotImplementedException("Type " + MType + " is not currently implemented for Generic settings");
             }
 
-            if (_convertBase != ConvertBaseEnum.None)
+            // A value that failed to read ("none") or was not found is left as it is
+            if (_convertBase != ConvertBaseEnum.None && Int32.TryParse(Value, out int myInt))
             {
-                int myInt = Int32.Parse(Value);
-
                 switch (_convertBase)
                 {
                     case ConvertBaseEnum.Byte:
