@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows;
 using DSSCOMMasterLib;
 using GalaSoft.MvvmLight;
 using IxdaVo.ServerConnection;
@@ -46,7 +47,11 @@ namespace IxdaVo.Model
         public EnumDSSAuthModes AuthMode
         {
             get => _mAuthMode;
-            set => Set(() => AuthMode, ref _mAuthMode, value);
+            set
+            {
+                Set(() => AuthMode, ref _mAuthMode, value);
+                _mServerConnection.AuthMode = _mAuthMode;
+            }
         }
 
         public List<string> GetAvailAuthModes => _mServerConnection.GetAvailAuthModes();
@@ -91,16 +96,18 @@ namespace IxdaVo.Model
             }
         }
 
-        public void Connect()
+        public bool Connect()
         {
             try
             {
                 _mServerConnection.Connect();
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                
+                MessageBox.Show("Error connecting to the Intelligence Server: " + e.Message);
+                return false;
             }
+            return true;
         }
     }
 }
