@@ -64,7 +64,8 @@ namespace IxdaVo.Settings
                 {
                     if (ex is Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
                     {
-                        Value = tProject[tmpEnum].ToString();
+                        object dynamicProject = tProject[tmpEnum];
+                        Value = dynamicProject.ToString();
                     }
                     else
                     {
