@@ -80,7 +80,7 @@ namespace IxdaVo
             if(VerifyParam(lServerName, lLogin, lOutFile))
             {
                 //assume if user provides project list, they do not want to provide project file. Default to list
-                if (lProjects.Length > 1 && lProjectFile.Length == 0)
+                if (lProjects.Length >= 1 && lProjectFile.Length == 0)
                 {
                     lProjectsToCheck = GenerateList(lProjects, ',');
                 }
@@ -249,10 +249,10 @@ namespace IxdaVo
                     }
                 }
             }
-            catch(Exception e)
+            catch(Exception)
             {
                 BasicFileHandler.GetInstance().CloseFile();
-                ReportError(e);
+                throw;
             }
 
             BasicFileHandler.GetInstance().CloseFile();
