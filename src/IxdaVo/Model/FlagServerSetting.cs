@@ -136,6 +136,10 @@ namespace IxdaVo.Settings
                             Value = "Error determining Change Journaling status";
                         }
                     }
+                    else
+                    {
+                        throw new NotImplementedException("Component subtype " + ComponentType + " is currently not implemented for Flag Server Setting");
+                    }
                 }
                 else
                 {
