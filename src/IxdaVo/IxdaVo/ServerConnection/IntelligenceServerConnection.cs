@@ -76,6 +76,7 @@ namespace IxdaVo.ServerConnection
         {
             try
             {
+                CloseSession();
                 var dataSource = new DSSDataSource
                 {
                     Location = ServerAddress,
@@ -165,6 +166,8 @@ namespace IxdaVo.ServerConnection
             if (_mSession != null)
             {
                 _mSession.Close();
+                _mSession = null;
+                _mServerDef = null;
             }
         }
     }
