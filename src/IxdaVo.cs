@@ -82,7 +82,7 @@ namespace IxdaVo
                 //assume if user provides project list, they do not want to provide project file. Default to list
                 if (lProjects.Length >= 1 && lProjectFile.Length == 0)
                 {
-                    lProjectsToCheck = GenerateList(lProjects, ',');
+                    lProjectsToCheck = GenerateList(lProjects, Globals.DefaultDelimeter);
                 }
                 else if(lProjectFile.Length >= 1)
                 {
@@ -93,7 +93,7 @@ namespace IxdaVo
                         var currentLine = BasicFileHandler.GetInstance().ReadLine();
                         while (currentLine != null)
                         {
-                            lProjectsToCheck.Add(currentLine.TrimStart(' ').ToLower());
+                            lProjectsToCheck.Add(currentLine.TrimStart(Globals.Whitespace).ToLower());
                             currentLine = BasicFileHandler.GetInstance().ReadLine();
                         }
 
@@ -123,7 +123,7 @@ namespace IxdaVo
             var blah = lProjects.Split(lSeperator);
             foreach(var item in blah)
             {
-                result.Add(item.TrimStart(' ').ToLower());
+                result.Add(item.TrimStart(Globals.Whitespace).ToLower());
             }
 
             return result;
@@ -145,16 +145,16 @@ namespace IxdaVo
                 Console.WriteLine("Attempting to connect to " + mServerConnection.ServerAddress + " on port " +
                                   mServerConnection.Port);
                 mServerConnection.Connect();
-                Console.WriteLine("Successfully connected, writing data to " + (lPath.Length == 0 ? "." : lPath));
+                Console.WriteLine("Successfully connected, writing data to " + (lPath.Length == 0 ? Globals.DefaultPath : lPath));
                 Console.WriteLine("Projects Available: " + mServerConnection.GetProjects());
                 Console.Out.Write("Projects Selected: ");
                 if (lProjectsToCheck.Count >= 1)
                 {
                     string listString = "";
                     foreach (var project in lProjectsToCheck)
-                        listString += project + ", ";
+                        listString += project + Globals.DefaultProjectDelimeter;
                     //remove the comma
-                    listString = listString.Substring(0, listString.Length - ", ".Length);
+                    listString = listString.Substring(0, listString.Length - Globals.DefaultProjectDelimeter.Length);
                     
                     Console.Out.WriteLine(listString);
                 }
@@ -223,7 +223,7 @@ namespace IxdaVo
             }
         }
 
-        private static void DumpServerDefinition(List<string> lProjectsToCheck, ref ServerConnection.IServerConnection mServerConnection, ref List<Tuple<Settings.SettingType, Settings.Setting>> lSettingList, string lFilePath = ".")
+        private static void DumpServerDefinition(List<string> lProjectsToCheck, ref ServerConnection.IServerConnection mServerConnection, ref List<Tuple<Settings.SettingType, Settings.Setting>> lSettingList, string lFilePath = Globals.DefaultPath)
         {
             try
             {
@@ -294,7 +294,7 @@ namespace IxdaVo
                                 break;
 
                         }
-                        var lOutput = lServSetting.Name + "," + lServSetting.Value;
+                        var lOutput = lServSetting.Name + Globals.DefaultDelimeter + lServSetting.Value;
                         BasicFileHandler.GetInstance().WriteLine(lOutput);
                     }
                 }
@@ -326,7 +326,7 @@ namespace IxdaVo
                 var lOutput = Enum.GetName(typeof(DSSCOMMasterLib.EnumDSSServerSettingID), i);
                 if (lOutput != null)
                 {
-                    lOutput += ",";
+                    lOutput += Globals.DefaultDelimeter;
                     lOutput += lServerDef[(DSSCOMMasterLib.EnumDSSServerSettingID)i];
                     BasicFileHandler.GetInstance().WriteLine(lOutput);
                 }
@@ -355,7 +355,7 @@ namespace IxdaVo
                             lServSetting.ReadSetting(ref propSets);
                         }
 
-                        var lOutput = lServSetting.Name + "," + lServSetting.Value;
+                        var lOutput = lServSetting.Name + Globals.DefaultDelimeter + lServSetting.Value;
                         BasicFileHandler.GetInstance().WriteLine(lOutput);
                     }
                 }
@@ -367,7 +367,7 @@ namespace IxdaVo
                 var lOutput = Enum.GetName(typeof(DSSCOMMasterLib.EnumDSSServerProjectSettingID), i);
                 if (lOutput != null)
                 {
-                    lOutput += ",";
+                    lOutput += Globals.DefaultDelimeter;
                     lOutput += lProjRef[(DSSCOMMasterLib.EnumDSSServerProjectSettingID)i];
                     BasicFileHandler.GetInstance().WriteLine(lOutput);
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DSSCOMMasterLib;
+using IxdaVo.Util;
 
 namespace IxdaVo.ServerConnection
 {
@@ -153,10 +154,10 @@ namespace IxdaVo.ServerConnection
 
             foreach (IDSSDataSource item in dss)
             {
-                projSt += item.ProjectName.ToLower() + ", ";
+                projSt += item.ProjectName.ToLower() + Globals.DefaultProjectDelimeter;
             }
             if (projSt.Length > 0)
-                projSt = projSt.Substring(0, projSt.Length - ", ".Length);
+                projSt = projSt.Substring(0, projSt.Length - Globals.DefaultProjectDelimeter.Length);
 
             return projSt;
         }

@@ -43,7 +43,7 @@ namespace IxdaVo.Settings
 
         public void ParseTranslations(string translations)
         {
-            var split = translations.Split(':');
+            var split = translations.Split(Globals.XmlTranslationSeperator);
 
             foreach (var pair in split)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DSSCOMMasterLib;
+using IxdaVo.Util;
 
 namespace IxdaVo.Settings
 {
@@ -33,7 +34,7 @@ namespace IxdaVo.Settings
 
         public void ParseTranslations(string translations)
         {
-            var split = translations.Split(':');
+            var split = translations.Split(Globals.XmlTranslationSeperator);
             int i = 0;
             foreach (var pair in split)
             {

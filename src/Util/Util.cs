@@ -51,7 +51,7 @@ namespace IxdaVo.Util
                 // Check if we got a directory or a file
                 if (Directory.Exists(path))
                 {
-                    FileName = Path.Combine(path, "ServerSettings.txt");
+                    FileName = Path.Combine(path, Globals.DefaultFileName);
                     _fileStream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                 }
                 else
@@ -109,17 +109,17 @@ namespace IxdaVo.Util
 
         public void WriteProjectBarrier(string projectName)
         {
-            _fileWriter.WriteLine("\n\n");
-            _fileWriter.WriteLine("-----------------------------------------------------------------------------");
+            _fileWriter.WriteLine(Globals.ProjectBarrierSpace);
+            _fileWriter.WriteLine(Globals.ProjectBarrierBar);
             _fileWriter.WriteLine("SETTINGS FOR PROJECT: " + projectName);
-            _fileWriter.WriteLine("-----------------------------------------------------------------------------");
+            _fileWriter.WriteLine(Globals.ProjectBarrierBar);
         }
 
         public void WriteServerDefBarrier(string serverDef)
         {
-            _fileWriter.WriteLine("-----------------------------------------------------------------------------");
+            _fileWriter.WriteLine(Globals.ProjectBarrierBar);
             _fileWriter.WriteLine("SETTINGS FOR SERVER DEFINITION: " + serverDef);
-            _fileWriter.WriteLine("-----------------------------------------------------------------------------");
+            _fileWriter.WriteLine(Globals.ProjectBarrierBar);
         }
 
         /*  CloseFile
@@ -203,17 +203,17 @@ namespace IxdaVo.Util
                     OpenFile();
 
                 // Sttings Def
-                foreach (XElement settingDef in _xmlDoc.Elements("Settings"))
+                foreach (XElement settingDef in _xmlDoc.Elements(Globals.XmlSettings))
                 {
-                    foreach (XElement settings in settingDef.Elements("Setting"))
+                    foreach (XElement settings in settingDef.Elements(Globals.XmlSetting))
                     {
                         // Get Setting Type
-                        string sType = settings.Element("Type").Value; 
+                        string sType = settings.Element(Globals.XmlSettingType).Value; 
 
                         SettingType lType = (SettingType)Enum.Parse(typeof(SettingType), sType);
 
                         //get subtype value
-                        string subType = settings.Element("Subtype").Value; 
+                        string subType = settings.Element(Globals.XmlSettingSubtype).Value; 
 
                         //Subtype:
                         SettingSubtype lSubtype = (SettingSubtype)Enum.Parse(typeof(SettingSubtype), subType);
@@ -278,11 +278,11 @@ namespace IxdaVo.Util
             try
             {
                 // Parse Generic Values
-                string enumer = setting.Element("Enumeration").Value;
-                string settingName = setting.Element("Name").Value;
+                string enumer = setting.Element(Globals.XmlSettingEnum).Value;
+                string settingName = setting.Element(Globals.XmlSettingName).Value;
 
                 // Get setting type
-                XElement convertType = setting.Element("Convert");
+                XElement convertType = setting.Element(Globals.XmlSettingConvert);
                 ConvertBaseEnum cBase = ConvertBaseEnum.None;
                 if (convertType != null)
                 {
@@ -303,14 +303,14 @@ namespace IxdaVo.Util
                 if (lType == SettingType.ServerObjectSourceFind)
                 {
                     // Get guid for setting we are to search for
-                    string guid = setting.Element("GUID").Value;
+                    string guid = setting.Element(Globals.XmlSettingGuid).Value;
 
                     // Get the type of search (findfirstobject, findallobjects, etc)
-                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
+                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element(Globals.XmlSettingFindType).Value);
 
                     if (findEnum == FindTypeEnum.DssDbRole3)
                     {
-                        int queueType = Convert.ToInt32(setting.Element("Queue").Value);
+                        int queueType = Convert.ToInt32(setting.Element(Globals.XmlSettingQueue).Value);
 
                         lSetting.setQueue(queueType);
                     }
@@ -341,10 +341,10 @@ namespace IxdaVo.Util
             try
             {
                 // Parse Generic Values
-                string settingName = setting.Element("Name").Value;
+                string settingName = setting.Element(Globals.XmlSettingName).Value;
 
                 // Check component type
-                string cType = setting.Element("CustomSubtype").Value;
+                string cType = setting.Element(Globals.XmlCustomSubtype).Value;
 
                 // Ensure that we are able to handle this type of component subtype
                 CustomSettingEnum customType = (CustomSettingEnum)Enum.Parse(typeof(CustomSettingEnum), cType);
@@ -380,10 +380,10 @@ namespace IxdaVo.Util
         {
             try
             {
-                string enumer = setting.Element("Enumeration").Value;
-                string settingName = setting.Element("Name").Value;
-                string parent = setting.Element("Parent").Value;
-                string attribute = setting.Element("Attribute").Value;
+                string enumer = setting.Element(Globals.XmlSettingEnum).Value;
+                string settingName = setting.Element(Globals.XmlSettingName).Value;
+                string parent = setting.Element(Globals.XmlSettingParent).Value;
+                string attribute = setting.Element(Globals.XmlSettingAttribute).Value;
 
                 // Construct setting based on xml info
                 Setting lSetting = new XmlServerSetting(enumer, settingName, attribute, parent, lType);
@@ -392,14 +392,14 @@ namespace IxdaVo.Util
                 if (lType == SettingType.ServerObjectSourceFind)
                 {
                     // Get guid for setting we are to search for
-                    string guid = setting.Element("GUID").Value;
+                    string guid = setting.Element(Globals.XmlSettingGuid).Value;
 
                     // Get the type of search (findfirstobject, findallobjects, etc)
-                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
+                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element(Globals.XmlSettingFindType).Value);
 
                     if (findEnum == FindTypeEnum.DssDbRole3)
                     {
-                        int queueType = Convert.ToInt32(setting.Element("Queue").Value);
+                        int queueType = Convert.ToInt32(setting.Element(Globals.XmlSettingQueue).Value);
 
                         lSetting.setQueue(queueType);
                     }
@@ -432,9 +432,9 @@ namespace IxdaVo.Util
             try
             {
                 // Get Enumeration
-                string enumer = setting.Element("Enumeration").Value;
-                string settingName = setting.Element("Name").Value;
-                string operation = setting.Element("Operation").Value;
+                string enumer = setting.Element(Globals.XmlSettingEnum).Value;
+                string settingName = setting.Element(Globals.XmlSettingName).Value;
+                string operation = setting.Element(Globals.XmlSettingOp).Value;
 
                 // Construct setting based on xml info
                 Setting lSetting = new ComboServerSetting(enumer, settingName, operation, lType);
@@ -443,14 +443,14 @@ namespace IxdaVo.Util
                 if (lType == SettingType.ServerObjectSourceFind)
                 {
                     // Get guid for setting we are to search for
-                    string guid = setting.Element("GUID").Value;
+                    string guid = setting.Element(Globals.XmlSettingGuid).Value;
 
                     // Get the type of search (findfirstobject, findallobjects, etc)
-                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
+                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element(Globals.XmlSettingFindType).Value);
 
                     if (findEnum == FindTypeEnum.DssDbRole3)
                     {
-                        int queueType = Convert.ToInt32(setting.Element("Queue").Value);
+                        int queueType = Convert.ToInt32(setting.Element(Globals.XmlSettingQueue).Value);
 
                         lSetting.setQueue(queueType);
                     }
@@ -481,20 +481,20 @@ namespace IxdaVo.Util
         {
             try
             {
-                string settingName = setting.Element("Name").Value;
-                string trans = setting.Element("Translations").Value;
+                string settingName = setting.Element(Globals.XmlSettingName).Value;
+                string trans = setting.Element(Globals.XmlSettingTranslation).Value;
 
                 
                 FlagServerSetting lSetting;
                 // Create instance of setting
                 if (lType != SettingType.ProjectVLDB) // Project VLDB settings are not enum based. They are integers representing the bit location
                 {
-                    lSetting = new FlagServerSetting(setting.Element("Enumeration").Value, settingName, lType);
+                    lSetting = new FlagServerSetting(setting.Element(Globals.XmlSettingEnum).Value, settingName, lType);
                 }
                 else
                 {
-                    string pSet = setting.Element("PropertySet").Value;
-                    string prop = setting.Element("Property").Value;
+                    string pSet = setting.Element(Globals.XmlSettingPropertySet).Value;
+                    string prop = setting.Element(Globals.XmlSettingProperty).Value;
                     lSetting = new FlagServerSetting(settingName, lType, pSet, prop);
                 }
 
@@ -502,14 +502,14 @@ namespace IxdaVo.Util
                 if (lType == SettingType.ServerObjectSourceFind)
                 {
                     // Get guid for setting we are to search for
-                    string guid = setting.Element("GUID").Value;
+                    string guid = setting.Element(Globals.XmlSettingGuid).Value;
 
                     // Get the type of search (findfirstobject, findallobjects, etc)
-                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
+                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element(Globals.XmlSettingFindType).Value);
 
                     if (findEnum == FindTypeEnum.DssDbRole3)
                     {   
-                        int queueType = Convert.ToInt32(setting.Element("Queue").Value);
+                        int queueType = Convert.ToInt32(setting.Element(Globals.XmlSettingQueue).Value);
                         
                         lSetting.setQueue(queueType);
                     }
@@ -543,13 +543,13 @@ namespace IxdaVo.Util
             try
             {
                 // Get our value
-                var comp = (EnumDSSComponentRole)Enum.Parse(typeof(EnumDSSComponentRole), setting.Element("Component").Value);
+                var comp = (EnumDSSComponentRole)Enum.Parse(typeof(EnumDSSComponentRole), setting.Element(Globals.XmlSettingComponent).Value);
 
                 // Ensure that we are able to handle this type of component type
-                ComponentInterfaceEnum compIntType = (ComponentInterfaceEnum)Enum.Parse(typeof(ComponentInterfaceEnum), setting.Element("ComponentInterface").Value);
+                ComponentInterfaceEnum compIntType = (ComponentInterfaceEnum)Enum.Parse(typeof(ComponentInterfaceEnum), setting.Element(Globals.XmlComponentInterface).Value);
 
                 // Ensure that we are able to handle this type of component subtype
-                ComponentSettingTypeEnum compSetType = (ComponentSettingTypeEnum)Enum.Parse(typeof(ComponentSettingTypeEnum), setting.Element("ComponentSettingType").Value);
+                ComponentSettingTypeEnum compSetType = (ComponentSettingTypeEnum)Enum.Parse(typeof(ComponentSettingTypeEnum), setting.Element(Globals.XmlSettingComponentSubtype).Value);
 
                 lSetting.SetComponentSubtype(comp);
                 lSetting.SetComponentType(compSetType);
@@ -566,9 +566,9 @@ namespace IxdaVo.Util
             try
             {
                 // Get Enumeration
-                string enumer = setting.Element("Enumeration").Value;
-                string settingName = setting.Element("Name").Value;
-                string trans = setting.Element("Translations").Value;
+                string enumer = setting.Element(Globals.XmlSettingEnum).Value;
+                string settingName = setting.Element(Globals.XmlSettingName).Value;
+                string trans = setting.Element(Globals.XmlSettingTranslation).Value;
 
                 MultiFlagServerSetting lSetting = new MultiFlagServerSetting(enumer, settingName, lType);
 
@@ -576,14 +576,14 @@ namespace IxdaVo.Util
                 if (lType == SettingType.ServerObjectSourceFind)
                 {
                     // Get guid for setting we are to search for
-                    string guid = setting.Element("GUID").Value;
+                    string guid = setting.Element(Globals.XmlSettingGuid).Value;
 
                     // Get the type of search (findfirstobject, findallobjects, etc)
-                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element("FindType").Value);
+                    FindTypeEnum findEnum = (FindTypeEnum)Enum.Parse(typeof(FindTypeEnum), setting.Element(Globals.XmlSettingFindType).Value);
 
                     if (findEnum == FindTypeEnum.DssDbRole3)
                     {
-                        int queueType = Convert.ToInt32(setting.Element("Queue").Value);
+                        int queueType = Convert.ToInt32(setting.Element(Globals.XmlSettingQueue).Value);
 
                         lSetting.setQueue(queueType);
                     }
