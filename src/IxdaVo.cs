@@ -304,8 +304,7 @@ namespace IxdaVo
             foreach (DSSCOMMasterLib.IDSSProcessingUnit processingUnit in lServerDef.ProcessingUnits)
             {
                 var lName = processingUnit.Name;
-                int lThreads;
-                lThreads = processingUnit.Queue.MaxThreadCount;
+                int lThreads = processingUnit.Queue.MaxThreadCount;
                 foreach (DSSCOMMasterLib.IDSSQueue subQueue in processingUnit.Queue.SubQueues)
                 {
                     if (lThreads < subQueue.MaxThreadCount)

@@ -78,7 +78,7 @@ namespace IxdaVo.ServerConnection
             try
             {
                 CloseSession();
-                var dataSource = new DSSDataSource
+                _mServerDataSource = new DSSDataSource
                 {
                     Location = ServerAddress,
                     port = Port,
@@ -89,7 +89,6 @@ namespace IxdaVo.ServerConnection
                     login = ServerLogin,
                     Passwd = Password
                 };
-                _mServerDataSource = dataSource;
                 _mServerDataSource.Init();
                 _mSession = _mServerDataSource.CreateSession();
 

@@ -24,7 +24,7 @@ namespace IxdaVo.Settings
             // Split enumerations into a list on ':'
             EnumerationNames = new List<string>();
             Op = (Operation)Enum.Parse(typeof(Operation), operation);
-            foreach (string enumerator in enumName.Split(new char[1] { ':' }))
+            foreach (string enumerator in enumName.Split(':'))
             {
                 EnumerationNames.Add(enumerator);
             }
@@ -55,7 +55,7 @@ namespace IxdaVo.Settings
                     EnumDSSServerSettingID eVal = (EnumDSSServerSettingID)Enum.Parse(typeof(EnumDSSServerSettingID), val);
 
                     // Get value of global setting
-                    IDSSServerDef3 serverDef = (IDSSServerDef3)(object)reference;
+                    IDSSServerDef3 serverDef = (IDSSServerDef3)reference;
 
                     sets.Add(Convert.ToInt32(serverDef[eVal]));
 
@@ -78,7 +78,7 @@ namespace IxdaVo.Settings
                     EnumDSSServerProjectSettingID eVal = (EnumDSSServerProjectSettingID)Enum.Parse(typeof(EnumDSSServerProjectSettingID), val);
 
                     // Get value of project setting
-                    IDSSProjectReference project = (IDSSProjectReference)(object)reference;
+                    IDSSProjectReference project = (IDSSProjectReference)reference;
 
                     sets.Add(Convert.ToInt32(project[eVal]));
 
@@ -92,7 +92,7 @@ namespace IxdaVo.Settings
                 }
             } else
             {
-                throw new NotImplementedException("Type " + MType.ToString() + " is not currently implemented for Generic settings");
+                throw new NotImplementedException("Type " + MType + " is not currently implemented for Generic settings");
             }
 
             int ret = -1;

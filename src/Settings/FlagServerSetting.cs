@@ -67,7 +67,7 @@ namespace IxdaVo.Settings
         {
             try
             {
-                return _translations[value].ToString();
+                return _translations[value];
             }
             catch (Exception)
             {
@@ -81,20 +81,18 @@ namespace IxdaVo.Settings
         /// translation table established on the parsing of the config</summary>
         public override void ReadSetting<T>(ref T reference)
         {
-            const bool t = true;
-
             // determine the type of setting, then read and translate the enumerator value from the DSSCOM 
             if (MType == SettingType.Server)
             {
                 var tmpEnum = (EnumDSSServerSettingID)Enum.Parse(typeof(EnumDSSServerSettingID), EnumerationName);
-                var server = (IDSSServerDef3)(object)reference;
+                var server = (IDSSServerDef3)reference;
 
                 Value = TranslateSetting((int)server[tmpEnum]);
             }
             else if (MType == SettingType.Project)
             {
                 var tmpEnum = (EnumDSSServerProjectSettingID)Enum.Parse(typeof(EnumDSSServerProjectSettingID), EnumerationName);
-                var project = (IDSSProjectReference)(object)reference;
+                var project = (IDSSProjectReference)reference;
 
                 Value = TranslateSetting((int)project[tmpEnum]);
             }
@@ -102,7 +100,7 @@ namespace IxdaVo.Settings
             {
                 if (ComponentInterface == ComponentInterfaceEnum.ClientServices6)
                 {
-                    var server = (IDSSClientServices6)(object)reference;
+                    var server = (IDSSClientServices6)reference;
 
                     if (ComponentType == ComponentSettingTypeEnum.Security)
                     {
@@ -117,7 +115,7 @@ namespace IxdaVo.Settings
                 }
                 else if (ComponentInterface == ComponentInterfaceEnum.Dssource6)
                 {
-                    var server = (IDSSSource6)(object)reference;
+                    var server = (IDSSSource6)reference;
 
                     if (ComponentType == ComponentSettingTypeEnum.ChangeJournaling)
                     {
@@ -127,7 +125,7 @@ namespace IxdaVo.Settings
                         {
                             Value = TranslateSetting(0);
                         }
-                        else if (cj == t)
+                        else if (cj)
                         {
                             Value = TranslateSetting(1);
                         }
@@ -148,7 +146,7 @@ namespace IxdaVo.Settings
             }
             else if (MType == SettingType.ServerObjectSourceCommand)
             {
-                var server = (IDSSSource)(object)reference;
+                var server = (IDSSSource)reference;
                 var tmpEnum = (EnumDSSSourceCommands)Enum.Parse(typeof(EnumDSSSourceCommands), EnumerationName);
 
                 object empty = Type.Missing;
@@ -158,7 +156,7 @@ namespace IxdaVo.Settings
             {
                 try
                 {
-                    var pGroup = (IDSSPropertyGroup)(object)reference;
+                    var pGroup = (IDSSPropertyGroup)reference;
 
                     var pSet = pGroup.Item(PropertySet);
                     object parameter = PropertyName;

@@ -27,7 +27,7 @@ namespace IxdaVo.Settings
 
             if (MType == SettingType.Server)
             {
-                var server = (IDSSServerDef3)(object)reference;
+                var server = (IDSSServerDef3)reference;
 
                 var tmpEnum = (EnumDSSServerSettingID)Enum.Parse(typeof(EnumDSSServerSettingID), EnumerationName);
 
@@ -52,7 +52,7 @@ namespace IxdaVo.Settings
             }
             else if (MType == SettingType.Project)
             {
-                var tProject = (IDSSProjectReference)(object)reference;
+                var tProject = (IDSSProjectReference)reference;
 
                 var tmpEnum = (EnumDSSServerProjectSettingID)Enum.Parse(typeof(EnumDSSServerProjectSettingID), EnumerationName);
 
@@ -77,7 +77,7 @@ namespace IxdaVo.Settings
             }
             else if (MType == SettingType.ServerObjectSourceFind)
             {
-                var server = (IDSSSource)(object)reference;
+                var server = (IDSSSource)reference;
                 var tmpEnum = (EnumDSSObjectType)Enum.Parse(typeof(EnumDSSObjectType), EnumerationName);
                 if (FindType == FindTypeEnum.DssDbRole3)
                 {

@@ -50,7 +50,7 @@ namespace IxdaVo.Settings
 
         private string TranslateSetting(int value)
         {
-            return _translations[value].ToString();
+            return _translations[value];
         }
 
         // *** NOTE*** Only a Server Definition and Project Setting are currently implemented 
@@ -64,7 +64,7 @@ namespace IxdaVo.Settings
 
                     var tmpEnum = (EnumDSSServerSettingID)Enum.Parse(typeof(EnumDSSServerSettingID), tmpName);
 
-                    var server = (IDSSServerDef3)(object)reference;
+                    var server = (IDSSServerDef3)reference;
                     try
                     {
                         if (Convert.ToInt32(server[tmpEnum]) >= 1)
@@ -91,7 +91,7 @@ namespace IxdaVo.Settings
                     var tmpName = EnumerationNames.ElementAt(i);
                     var tmpEnum = (EnumDSSServerProjectSettingID)Enum.Parse(typeof(EnumDSSServerProjectSettingID), tmpName);
 
-                    var project = (IDSSProjectReference)(object)reference;
+                    var project = (IDSSProjectReference)reference;
                     if ((int)(project[tmpEnum]) >= 1)
                     {
                         Value = TranslateSetting(i);

@@ -21,7 +21,7 @@ namespace IxdaVo.Settings
         {
             if (MType == SettingType.Server)
             {
-                var server = (IDSSServerDef3)(object)reference;
+                var server = (IDSSServerDef3)reference;
 
                 foreach (IDSSChannel channel in server.Channels)
                 {
