@@ -120,8 +120,8 @@ namespace IxdaVo
         public static List<string> GenerateList(string lProjects, char lSeperator)
         {
             var result = new List<string>();
-            var blah = lProjects.Split(lSeperator);
-            foreach(var item in blah)
+            var items = lProjects.Split(lSeperator);
+            foreach(var item in items)
             {
                 result.Add(item.TrimStart(Globals.Whitespace).ToLower());
             }
@@ -237,12 +237,12 @@ namespace IxdaVo
                 BasicFileHandler.GetInstance().WriteServerDefBarrier(lServerName);
                 WriteServerSettings(ref mServerConnection, lFilePath, ref lSettingList);
 
-                var lCheckAllProj = lProjectsToCheck.Count < 1 ? false : true;
+                var lCheckSelectedProj = lProjectsToCheck.Count >= 1;
 
                 foreach(DSSCOMMasterLib.IDSSProjectReference projRef in mServerConnection.GetServerDef().ProjectReferences)
                 {
                     var lProjName = projRef.Name;
-                    if (!lCheckAllProj || lProjectsToCheck.Contains(lProjName.ToLower()))
+                    if (!lCheckSelectedProj || lProjectsToCheck.Contains(lProjName.ToLower()))
                     {
                         Console.WriteLine("Dumping settings for project " + lProjName);
                         WriteProjectSettings(projRef, lFilePath, ref lSettingList, ref mServerConnection);

@@ -81,13 +81,13 @@ namespace IxdaVo.Settings
                 var tmpEnum = (EnumDSSObjectType)Enum.Parse(typeof(EnumDSSObjectType), EnumerationName);
                 if (FindType == FindTypeEnum.DssDbRole3)
                 {
-                    var tmpSource =
+                    var dbRole =
                         (IDSSDBRole3)server.FindObject(GUID, tmpEnum, EnumDSSSourceFlags.DssSourceDefault);
 
-                    if (tmpSource.Queue.SubQueues.Count() >= 1)
+                    if (dbRole.Queue.SubQueues.Count() >= 1)
                     {
                         object parameter = Queue;
-                        Value = tmpSource.Queue.SubQueues.Item(parameter).InitThreadCount.ToString();
+                        Value = dbRole.Queue.SubQueues.Item(parameter).InitThreadCount.ToString();
                     }
                 }
             }

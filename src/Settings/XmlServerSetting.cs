@@ -37,12 +37,12 @@ namespace IxdaVo.Settings
             if (this.MType == SettingType.Server)
             {
                 // Turns the string into a DSSCOMMasterLib Setting ID
-                var settingString = (EnumDSSServerSettingID)System.Enum.Parse(typeof(EnumDSSServerSettingID), this.EnumerationName);
+                var serverSetting = (EnumDSSServerSettingID)System.Enum.Parse(typeof(EnumDSSServerSettingID), this.EnumerationName);
 
                 var serverReference = (IDSSServerDef3)reference;  // Have to cast to IDSServerDef3!
                 try
                 {
-                    rawValue = serverReference[settingString].ToString();
+                    rawValue = serverReference[serverSetting].ToString();
                     
 
                 }
@@ -50,14 +50,14 @@ namespace IxdaVo.Settings
                 {
                     if (ex is Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
                     {
-                        int t = (int)serverReference[settingString];
+                        int t = (int)serverReference[serverSetting];
                         Value = t.ToString();
                         return;
                     }
                     else
                     {
                         Value = "none";
-                        SettingErrors.AddError("Error parsing Server Setting value for " + settingString + " Error message: " + ex.ToString());
+                        SettingErrors.AddError("Error parsing Server Setting value for " + serverSetting + " Error message: " + ex.ToString());
                     }
                 }
 
