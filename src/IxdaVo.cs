@@ -249,13 +249,10 @@ namespace IxdaVo
                     }
                 }
             }
-            catch(Exception)
+            finally
             {
                 BasicFileHandler.GetInstance().CloseFile();
-                throw;
             }
-
-            BasicFileHandler.GetInstance().CloseFile();
         }
 
         private static void WriteServerSettings(ref ServerConnection.IServerConnection mServerConnection, string lFilePath, ref List<Tuple<Settings.SettingType, Settings.Setting>> lSettingList)
